@@ -1,0 +1,216 @@
+using System.Collections.Generic;
+using System.Linq;
+
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Converters;
+
+namespace cn5apinet
+{
+    /// <summary>
+    /// Shape of a lookup response; edges stays untyped until ToEdgeList converts it.
+    /// </summary>
+    public class Lookup
+    {
+        private int _numFound;
+
+        public int numFound
+        {
+            get { return _numFound; }
+            set { _numFound = value; }
+        }
+
+        private object _edges;
+        
+        public object edges
+        {
+            get { return _edges; }
+            set { _edges = value; }
+        }
+
+        private float _maxScore;
+
+        public float maxScore
+        {
+            get { return _maxScore; }
+            set { _maxScore = value; }
+        }
+
+        /// <summary>
+        /// Re-serialises each element of edges and deserialises it as edgeLookup; JSON properties
+        /// without a matching member are dropped. A null edges makes JArray.FromObject throw, and
+        /// an empty array gives an empty list.
+        /// </summary>
+        public List<edgeLookup> ToEdgeList()
+        {
+            List<edgeLookup> list = new List<edgeLookup>();
+
+            JArray jarray = JArray.FromObject(this.edges);
+            foreach (var jtok in jarray.Children())
+            {
+                edgeLookup edgelookup = new edgeLookup();
+                // The object created on the line above is replaced by the deserialised one, and a
+                // null JSON element adds a null entry.
+                edgelookup = JsonConvert.DeserializeObject<edgeLookup>(jtok.ToString());
+                list.Add(edgelookup);
+            }
+
+            return list;
+      }
+
+
+        /// <summary>
+        /// The this != null test is always true inside an instance method, so "null" is never
+        /// returned.
+        /// </summary>
+        public string PPrint()
+        {
+            if (this != null) return JsonConvert.SerializeObject(this, Formatting.Indented);
+            else return "null";
+        }
+    }
+
+    /// <summary>
+    /// Member names match the JSON keys of one edge, and the deserialiser binds by these names, so
+    /// renaming a property stops it being filled.
+    /// </summary>
+    public class edgeLookup
+    {
+        private string _endLemmas;
+
+        public string endLemmas
+        {
+            get { return _endLemmas; }
+            set { _endLemmas = value; }
+        }
+
+        private string _rel;
+
+        public string rel
+        {
+            get { return _rel; }
+            set { _rel = value; }
+        }
+
+        private string _end;
+
+        public string end
+        {
+            get { return _end; }
+            set { _end = value; }
+        }
+
+        private List<string> _features;
+
+        public List<string> features
+        {
+            get { return _features; }
+            set { _features = value; }
+        }
+
+        private string _license;
+
+        public string license
+        {
+            get { return _license; }
+            set { _license = value; }
+        }
+
+        private List<string> _sources;
+
+        public List<string> sources
+        {
+            get { return _sources; }
+            set { _sources = value; }
+        }
+
+        private string _startLemmas;
+
+        public string startLemmas
+        {
+            get { return _startLemmas; }
+            set { _startLemmas = value; }
+        }
+
+        private List<string> _text;
+
+        public List<string> text
+        {
+            get { return _text; }
+            set { _text = value; }
+        }
+
+        private string _uri;
+
+        public string uri
+        {
+            get { return _uri; }
+            set { _uri = value; }
+        }
+
+        private float _weight;
+
+        public float weight
+        {
+            get { return _weight; }
+            set { _weight = value; }
+        }
+
+        private string _dataset;
+
+        public string dataset
+        {
+            get { return _dataset; }
+            set { _dataset = value; }
+        }
+
+        private string _start;
+
+        public string start
+        {
+            get { return _start; }
+            set { _start = value; }
+        }
+
+        private float _score;
+
+        public float score
+        {
+            get { return _score; }
+            set { _score = value; }
+        }
+
+        private string _context;
+
+        public string context
+        {
+            get { return _context; }
+            set { _context = value; }
+        }
+
+        private string _timestamp;
+
+        public string timestamp
+        {
+            get { return _timestamp; }
+            set { _timestamp = value; }
+        }
+
+        private List<string> _nodes;
+
+        public List<string> nodes
+        {
+            get { return _nodes; }
+            set { _nodes = value; }
+        }
+
+        private string _id;
+
+        public string id
+        {
+            get { return _id; }
+            set { _id = value; }
+        }
+
+	}
+}
