@@ -260,25 +260,18 @@ namespace cn5apinet
 
             foreach (string strline in optlist)
             {
-                // The first entry is always the path. Each later entry is joined according to its
-                // kind and whether multipleterms is set.
+                // The first entry is always the path. Each later option is joined with '&' once
+                // the address has a '?', and starts the query with '?' before that.
                 if (j == 0) fulloutput += strline;  // starting
                 else // add context
                 {
                     // limit matches wildly, filter is for other concepts
-                    if (strline.Contains("limit=") && multipleterms == false)
-                    {
-                        fulloutput = fulloutput + "&" + strline;
-                    }
-                    // any filter is a limit= and a filter= there can be many
-                    else if (strline.Contains("filter=") && multipleterms == true)
+                    if (fulloutput.Contains("?") && !strline.StartsWith("@"))
                     {
                         fulloutput = fulloutput + "&" + strline;
                     }
                     else  // must be prepended with a '?' to be an additional variable
                     {
-                        // Any entry not matched above starts a query with '?'. This means that
-                        // when two such entries occur, the URL can end up with more than one '?'.
                         if (!strline.StartsWith("@"))  // if its a vector composition it must be attached without.
                             fulloutput = fulloutput + "?" + strline;
                         else

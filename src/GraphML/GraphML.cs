@@ -192,7 +192,7 @@ namespace cn5apinet.GraphML
                 writer.WriteStartElement("data");
                 writer.WriteAttributeString("key", "d0");
                 // This writes an empty y:Resources element inside the d0 data element.
-                writer.WriteAttributeString("y", "Resources", null, null);
+                writer.WriteElementString("y", "Resources", null, null);
                 writer.WriteEndElement();//</data>
                 #endregion ELEMENT Name END
 
