@@ -194,6 +194,7 @@ namespace ConceptNetStub
                     sum[feature.Key] = sum.GetValueOrDefault(feature.Key) + weight * feature.Value;
             }
 
+            double sumNorm = Math.Sqrt(sum.Values.Sum(v => v * v));
             var scores = new List<KeyValuePair<string, double>>();
             foreach (string concept in _edges.SelectMany(e => new[] { Root(e.start), Root(e.end) }).Distinct())
             {
@@ -201,8 +202,7 @@ namespace ConceptNetStub
                 var features = Features(concept);
                 double dot = features.Sum(f => f.Value * sum.GetValueOrDefault(f.Key));
                 if (dot <= 0) continue;
-                double norms = Math.Sqrt(features.Values.Sum(v => v * v)) * Math.Sqrt(sum.Values.Sum(v => v * v));
-                scores.Add(new KeyValuePair<string, double>(concept, dot / norms));
+                scores.Add(new KeyValuePair<string, double>(concept, dot / (Math.Sqrt(features.Values.Sum(v => v * v)) * sumNorm)));
             }
 
             var similar = new JArray();
