@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
@@ -45,21 +46,20 @@ namespace cn5apinet
                     // each item can only be told apart by their commas.
                     string csvPair = Convert.ToString(item).Replace("[", "").Replace("\r\n", "").Replace("\"", "").Replace("]", "");
                     // Because the word text may itself contain commas, the split can give more
-                    // than two parts. The first part is taken as the word and the last part as the
-                    // score.
+                    // than two parts. The last part is the score and the parts before it, joined
+                    // again, are the word.
                     tour = csvPair.Split(',');
                     pair p = new pair();
-                    p.URIWord = tour[0].Trim();
+                    p.URIWord = string.Join(",", tour, 0, tour.Length - 1).Trim();
                     if (tour.Length == 2)
                     {
-                        // float.Parse uses the current culture, so a score such as "440.0" can
-                        // fail to parse or be misread in locales that use a comma as the decimal
-                        // mark.
-                        p.score = float.Parse(tour[1].Trim());
+                        // The score is parsed with the invariant culture, as the service writes
+                        // "440.0" whatever the locale.
+                        p.score = float.Parse(tour[1].Trim(), CultureInfo.InvariantCulture);
                     }
                     else
                     {
-                        p.score = float.Parse(tour[tour.Length - 1].Trim());
+                        p.score = float.Parse(tour[tour.Length - 1].Trim(), CultureInfo.InvariantCulture);
                     }
                     results.Add(p);
 

@@ -68,10 +68,10 @@ namespace cn5apinet
                 // The timeout is in milliseconds, so 15000 means 15 seconds.
                 request.Timeout = 15000;
 
-                HttpWebResponse response = request.GetResponse() as HttpWebResponse;
+                using HttpWebResponse response = request.GetResponse() as HttpWebResponse;
                 if (request.HaveResponse == true && response != null)
                 {
-                    StreamReader reader = new StreamReader(response.GetResponseStream());
+                    using StreamReader reader = new StreamReader(response.GetResponseStream());
 
                     // strip "?limit="
                     string concept_raw = "";
@@ -176,10 +176,10 @@ namespace cn5apinet
                 request.KeepAlive = false;
                 request.Timeout = 15000;
 
-                HttpWebResponse response = request.GetResponse() as HttpWebResponse;
+                using HttpWebResponse response = request.GetResponse() as HttpWebResponse;
                 if (request.HaveResponse == true && response != null)
                 {
-                    StreamReader reader = new StreamReader(response.GetResponseStream());
+                    using StreamReader reader = new StreamReader(response.GetResponseStream());
 
                     var result = "{json: ";
                     result += reader.ReadToEnd();
@@ -278,8 +278,10 @@ namespace cn5apinet
                         {
                             // This check cannot be reached with "@0", because a zero weight is
                             // never added to the list.
+                            // The weight goes on the path, so it is put before the '?' when an
+                            // option is already there.
                             if (strline != "@0")  // strip it
-                                fulloutput += strline;
+                                fulloutput = fulloutput.Contains("?") ? fulloutput.Insert(fulloutput.IndexOf('?'), strline) : fulloutput + strline;
                         }
 
                     }
@@ -296,10 +298,10 @@ namespace cn5apinet
                 request.KeepAlive = false;
                 request.Timeout = 15000;
 
-                HttpWebResponse response = request.GetResponse() as HttpWebResponse;
+                using HttpWebResponse response = request.GetResponse() as HttpWebResponse;
                 if (request.HaveResponse == true && response != null)
                 {
-                    StreamReader reader = new StreamReader(response.GetResponseStream());
+                    using StreamReader reader = new StreamReader(response.GetResponseStream());
 
                     var result = "{json: ";
                     result += reader.ReadToEnd();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -93,12 +94,17 @@ namespace Tests
         }
 
         [Fact]
-        public void AssociationsGiveScoredPairsHighestFirst()
+        public void AssociationsGiveScoredPairsHighestFirstWhateverTheCulture()
         {
-            List<pair> pairs = _api.Associations(LANG.en, "dog", "", 3, false, 0).ToEdgeList();
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            List<pair> pairs;
+            try { pairs = _api.Associations(LANG.en, "dog", "", 3, false, 0).ToEdgeList(); }
+            finally { CultureInfo.CurrentCulture = culture; }
 
             Assert.Equal(3, pairs.Count);
             Assert.Equal("/c/en/dog", pairs[0].URIWord);
+            Assert.Equal(1, pairs[0].score, 0.001);
             Assert.Equal(pairs.Select(p => p.score).OrderByDescending(s => s), pairs.Select(p => p.score));
             Assert.True(pairs[2].score > 0);
         }
@@ -111,6 +117,8 @@ namespace Tests
             Assert.All(english, p => Assert.StartsWith("/c/en/", p.URIWord));
 
             pair cat = Assert.Single(_api.Associations(LANG.en, "dog", "cat", 10, false, 0).ToEdgeList());
+            Assert.Equal("/c/en/cat", cat.URIWord);
+            cat = Assert.Single(_api.Associations(LANG.en, "dog,puppy", "cat", 10, true, 2).ToEdgeList());
             Assert.Equal("/c/en/cat", cat.URIWord);
 
             Assert.Empty(new Association().ToEdgeList());
@@ -128,12 +136,15 @@ namespace Tests
         [Fact]
         public void GraphMLFileHoldsTheNodesAndEdgesGiven()
         {
-            GraphMLNode dog = new GraphMLNode(1, new Geometry(30, 60, 0, 0)) { Text = "dog", Shape = Shape.ellipse };
+            GraphMLNode dog = new GraphMLNode(1, new Geometry(30, 60, 0, 12.5)) { Text = "dog & co", Shape = Shape.ellipse };
             GraphMLNode animal = new GraphMLNode("2", new Geometry(30, 60, 50, 0)) { Text = "animal" };
-            List<GraphMLEdge> edges = new List<GraphMLEdge> { new GraphMLEdge("7", dog.NodeID, animal.NodeID, "IsA") };
+            List<GraphMLEdge> edges = new List<GraphMLEdge> { new GraphMLEdge("7", dog.NodeID, animal.NodeID, "<IsA>") };
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".graphml");
 
-            new GraphMLFile(path).Create(new List<GraphMLNode> { dog, animal }, edges, "tests");
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { new GraphMLFile(path).Create(new List<GraphMLNode> { dog, animal }, edges, "tests"); }
+            finally { CultureInfo.CurrentCulture = culture; }
             XmlDocument graph = new XmlDocument();
             graph.Load(path);
             File.Delete(path);
@@ -143,10 +154,11 @@ namespace Tests
 
             XmlNodeList nodes = graph.SelectNodes("//g:node", ns);
             Assert.Equal(new[] { "n1", "n2" }, nodes.Cast<XmlElement>().Select(n => n.GetAttribute("id")));
-            Assert.Equal("dog", nodes[0].SelectSingleNode(".//y:NodeLabel", ns).InnerText);
+            Assert.Equal("dog & co", nodes[0].SelectSingleNode(".//y:NodeLabel", ns).InnerText);
             Assert.Equal("ellipse", ((XmlElement)nodes[0].SelectSingleNode(".//y:Shape", ns)).GetAttribute("type"));
+            Assert.Equal("12.5", ((XmlElement)nodes[0].SelectSingleNode(".//y:Geometry", ns)).GetAttribute("x"));
             XmlElement edge = (XmlElement)graph.SelectSingleNode("//g:edge", ns);
-            Assert.Equal(new[] { "e7", "n1", "n2", "IsA" }, new[] { edge.GetAttribute("id"), edge.GetAttribute("source"), edge.GetAttribute("target"), edge.InnerText });
+            Assert.Equal(new[] { "e7", "n1", "n2", "<IsA>" }, new[] { edge.GetAttribute("id"), edge.GetAttribute("source"), edge.GetAttribute("target"), edge.InnerText });
             Assert.NotNull(graph.SelectSingleNode("/g:graphml/g:data[@key='d0']/y:Resources", ns));
 
             new GraphMLFile().Create(new List<GraphMLNode> { dog }, edges, "tests");

@@ -1,4 +1,5 @@
 using System;
+using System.Security;
 using System.Text;
 using System.Xml;
 
@@ -111,9 +112,9 @@ namespace cn5apinet.GraphML
         }
 
         /// <summary>
-        /// Builds the edge as a text fragment with WriteRaw, so Text, Color and the node ids are
-        /// emitted without XML escaping and the writer's Indent setting has no effect on the
-        /// layout.
+        /// Builds the edge as a text fragment with WriteRaw, so Color and the node ids are emitted
+        /// without XML escaping (Text is escaped) and the writer's Indent setting has no effect on
+        /// the layout.
         /// </summary>
         public string ToRawString()
         {
@@ -129,7 +130,7 @@ namespace cn5apinet.GraphML
             writer.WriteRaw("<y:Arrows source=\"none\" target=\"standard\"/>");
             // Position and Placement are written by enum name, so those names must be valid values
             // for the six_pos label model.
-            writer.WriteRaw("<y:EdgeLabel alignment=\"center\" distance=\"2.0\" fontFamily=\"Dialog\" fontSize=\"12\" fontStyle=\"plain\" hasBackgroundColor=\"false\" hasLineColor=\"false\" height=\"18.701171875\" modelName=\"six_pos\" modelPosition=\"" + this.Position.ToString() + "\" preferredPlacement=\"" + this.Placement.ToString() + "\" ratio=\"0.5\" textColor=\"" + this.textColor + "\" visible=\"true\" width=\"43.333984375\" x=\"2.0\" y=\"1.3994140625\">" + this.Text);
+            writer.WriteRaw("<y:EdgeLabel alignment=\"center\" distance=\"2.0\" fontFamily=\"Dialog\" fontSize=\"12\" fontStyle=\"plain\" hasBackgroundColor=\"false\" hasLineColor=\"false\" height=\"18.701171875\" modelName=\"six_pos\" modelPosition=\"" + this.Position.ToString() + "\" preferredPlacement=\"" + this.Placement.ToString() + "\" ratio=\"0.5\" textColor=\"" + this.textColor + "\" visible=\"true\" width=\"43.333984375\" x=\"2.0\" y=\"1.3994140625\">" + SecurityElement.Escape(this.Text));
             writer.WriteRaw("</y:EdgeLabel>");
             // Closes the y:PolyLineEdge, data and edge elements opened above; each raw piece
             // depends on the others to form a well-formed fragment.

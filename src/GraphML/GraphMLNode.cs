@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Security;
 using System.Text;
 using System.Xml;
 
@@ -91,20 +93,18 @@ namespace cn5apinet.GraphML
             writer.WriteRaw("\r\n\t<node id=\"" + this.NodeID + "\">" +
                                                 "\r\n\t<data key=\"d5\"/>\r\n\t\t<data key=\"d6\">\r\n\t\t\t<y:ShapeNode>");
 
-            // double.ToString uses the current culture, so where the decimal separator is a comma,
-            // 12.5 is written as "12,5".
-            writer.WriteRaw("\r\n\t\t\t<y:Geometry height=\"" + this.Geometry.height.ToString()
-                                                      + "\" width=\"" + this.Geometry.width.ToString()
-                                                      + "\" x=\"" + this.Geometry.x.ToString()
-                                                      + "\" y=\"" + this.Geometry.y.ToString()
+            // Written with the invariant culture, so 12.5 stays "12.5" whatever the current culture.
+            writer.WriteRaw("\r\n\t\t\t<y:Geometry height=\"" + this.Geometry.height.ToString(CultureInfo.InvariantCulture)
+                                                      + "\" width=\"" + this.Geometry.width.ToString(CultureInfo.InvariantCulture)
+                                                      + "\" x=\"" + this.Geometry.x.ToString(CultureInfo.InvariantCulture)
+                                                      + "\" y=\"" + this.Geometry.y.ToString(CultureInfo.InvariantCulture)
                                                       + "\"/>");
 
             writer.WriteRaw("\r\n\t\t\t<y:Fill color=\"" + this.FillColor + "\" transparent=\"false\"/>");
             writer.WriteRaw("\r\n\t\t\t<y:BorderStyle color=\"#000000\" type=\"line\" width=\"1.0\"/>");
 
-            // Text is concatenated raw, so characters such as '<' or '&' in a label break the XML
-            // fragment.
-            writer.WriteRaw("\r\n\t\t\t<y:NodeLabel alignment=\"center\" autoSizePolicy=\"content\" fontFamily=\"Dialog\" fontSize=\"12\" fontStyle=\"plain\" hasBackgroundColor=\"false\" hasLineColor=\"false\" height=\"18.701171875\" modelName=\"internal\" modelPosition=\"c\" textColor=\"#000000\" visible=\"true\" width=\"10.673828125\" x=\"29.6630859375\" y=\"20.6494140625\">" + this.Text + "</y:NodeLabel>");
+            // Text is escaped, so characters such as '<' or '&' in a label stay text.
+            writer.WriteRaw("\r\n\t\t\t<y:NodeLabel alignment=\"center\" autoSizePolicy=\"content\" fontFamily=\"Dialog\" fontSize=\"12\" fontStyle=\"plain\" hasBackgroundColor=\"false\" hasLineColor=\"false\" height=\"18.701171875\" modelName=\"internal\" modelPosition=\"c\" textColor=\"#000000\" visible=\"true\" width=\"10.673828125\" x=\"29.6630859375\" y=\"20.6494140625\">" + SecurityElement.Escape(this.Text) + "</y:NodeLabel>");
             // The shape is written by enum member name, so member names must match the shape type
             // names the editor accepts.
             writer.WriteRaw("\r\n\t\t\t<y:Shape type=\"" + this.Shape.ToString() + "\"/>");
