@@ -40,15 +40,13 @@ namespace cn5apinet
                 foreach (var item in list1)
                 {
                     // val = children
-                    string[] tour = new string[2];
-
                     // All brackets, quotes and line breaks are stripped, so the entries inside
                     // each item can only be told apart by their commas.
                     string csvPair = Convert.ToString(item).Replace("[", "").Replace("\r\n", "").Replace("\"", "").Replace("]", "");
                     // Because the word text may itself contain commas, the split can give more
                     // than two parts. The last part is the score and the parts before it, joined
                     // again, are the word.
-                    tour = csvPair.Split(',');
+                    string[] tour = csvPair.Split(',');
                     pair p = new pair();
                     p.URIWord = string.Join(",", tour, 0, tour.Length - 1).Trim();
                     if (tour.Length == 2)

@@ -35,7 +35,6 @@ namespace cn5apinet
         #endregion
         public void test()
         {
-            string json = "";
         }  // test()
 
         /// <summary>
@@ -73,13 +72,6 @@ namespace cn5apinet
                 {
                     using StreamReader reader = new StreamReader(response.GetResponseStream());
 
-                    // strip "?limit="
-                    string concept_raw = "";
-                    // Anything after '?', such as "?limit=", is split off here, but concept_raw is
-                    // not used afterwards.
-                    if (concept_name.Contains('?')) concept_raw = concept_name.Split('?')[0];
-                    else concept_raw = concept_name;
-
                     // The body is wrapped as the value of a "json" key so that JObject.Parse
                     // accepts it whether the service returns an object or an array; it is
                     // unwrapped again on the next lines.
@@ -91,11 +83,7 @@ namespace cn5apinet
                     JToken json = obj["json"];
 
                     // deserialize that mess!
-                    Lookup rs = new Lookup();
-                    rs = JsonConvert.DeserializeObject<Lookup>(json.ToString());
-
-                    string[] sep = new string[] { "}," };
-                    results = rs;
+                    results = JsonConvert.DeserializeObject<Lookup>(json.ToString());
                 }
             }
             catch (Exception ex)
@@ -187,11 +175,7 @@ namespace cn5apinet
                     var obj = JObject.Parse(result);
 
                     JToken json = obj["json"];
-                    Search rs = new Search();
-                    rs = JsonConvert.DeserializeObject<Search>(json.ToString());
-
-                    string[] sep = new string[] { "}," };
-                    results = rs;
+                    results = JsonConvert.DeserializeObject<Search>(json.ToString());
                 }
             }
             catch (Exception ex)
@@ -309,11 +293,7 @@ namespace cn5apinet
                     var obj = JObject.Parse(result);
 
                     JToken json = obj["json"];
-                    Association rs = new Association();
-                    rs = JsonConvert.DeserializeObject<Association>(json.ToString());
-
-                    string[] sep = new string[] { "}," };
-                    results = rs;
+                    results = JsonConvert.DeserializeObject<Association>(json.ToString());
 
                 }
             }

@@ -48,10 +48,8 @@ namespace cn5apinet
             JArray jarray = JArray.FromObject(this.edges);
             foreach (var jtok in jarray.Children())
             {
-                edgeLookup edgelookup = new edgeLookup();
-                // The object created on the line above is replaced by the deserialised one, and a
-                // null JSON element adds a null entry.
-                edgelookup = JsonConvert.DeserializeObject<edgeLookup>(jtok.ToString());
+                // A null JSON element adds a null entry.
+                edgeLookup edgelookup = JsonConvert.DeserializeObject<edgeLookup>(jtok.ToString());
                 list.Add(edgelookup);
             }
 

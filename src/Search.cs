@@ -44,8 +44,7 @@ namespace cn5apinet
             JArray jarray = JArray.FromObject(this.edges);
             foreach (var jtok in jarray.Children())
             {
-                edgeSearch edgeSearch = new edgeSearch();
-                edgeSearch = JsonConvert.DeserializeObject<edgeSearch>(jtok.ToString());
+                edgeSearch edgeSearch = JsonConvert.DeserializeObject<edgeSearch>(jtok.ToString());
                 list.Add(edgeSearch);
             }
 

@@ -118,7 +118,6 @@ namespace cn5apinet.GraphML
         /// </summary>
         public string ToRawString()
         {
-            string s = "";
             StringBuilder sb = new StringBuilder();
             XmlWriterSettings xws = new XmlWriterSettings { Indent = true, OmitXmlDeclaration = true };
             XmlWriter writer = XmlWriter.Create(sb, xws);
@@ -138,7 +137,6 @@ namespace cn5apinet.GraphML
 
             writer.Flush();
 
-            s = sb.ToString();
             return sb.ToString();
         }
 

@@ -84,8 +84,6 @@ namespace cn5apinet.GraphML
         /// </summary>
         public string ToRawString()
         {
-            string s = "";
-
             StringBuilder sb = new StringBuilder();
             XmlWriterSettings xws = new XmlWriterSettings { Indent = true, OmitXmlDeclaration = true };
             XmlWriter writer = XmlWriter.Create(sb, xws);
@@ -112,7 +110,6 @@ namespace cn5apinet.GraphML
                             "\r\n\t</node>\r\n");
             writer.Flush();
 
-            s = sb.ToString();
             return sb.ToString();
         }
     }
