@@ -35,9 +35,9 @@ namespace cn5apinet
             if (similar != null)
             {
                 // BEST KEYVALUE
-                JArray rr = JArray.FromObject(similar);   // [["dog, cat,10,/c/en,/c/en/758,/c/en/748","440.0"],["dog...
-                JEnumerable<JToken> list1 = rr.Children();
-                foreach (var item in list1)
+                JArray jarray = JArray.FromObject(similar);   // [["dog, cat,10,/c/en,/c/en/758,/c/en/748","440.0"],["dog...
+                JEnumerable<JToken> children = jarray.Children();
+                foreach (var item in children)
                 {
                     // val = children
                     // All brackets, quotes and line breaks are stripped, so the entries inside
@@ -46,18 +46,18 @@ namespace cn5apinet
                     // Because the word text may itself contain commas, the split can give more
                     // than two parts. The last part is the score and the parts before it, joined
                     // again, are the word.
-                    string[] tour = csvPair.Split(',');
+                    string[] parts = csvPair.Split(',');
                     pair p = new pair();
-                    p.URIWord = string.Join(",", tour, 0, tour.Length - 1).Trim();
-                    if (tour.Length == 2)
+                    p.URIWord = string.Join(",", parts, 0, parts.Length - 1).Trim();
+                    if (parts.Length == 2)
                     {
                         // The score is parsed with the invariant culture, as the service writes
                         // "440.0" whatever the locale.
-                        p.score = float.Parse(tour[1].Trim(), CultureInfo.InvariantCulture);
+                        p.score = float.Parse(parts[1].Trim(), CultureInfo.InvariantCulture);
                     }
                     else
                     {
-                        p.score = float.Parse(tour[tour.Length - 1].Trim(), CultureInfo.InvariantCulture);
+                        p.score = float.Parse(parts[parts.Length - 1].Trim(), CultureInfo.InvariantCulture);
                     }
                     results.Add(p);
 

@@ -44,8 +44,8 @@ namespace cn5apinet
             JArray jarray = JArray.FromObject(this.edges);
             foreach (var jtok in jarray.Children())
             {
-                edgeSearch edgeSearch = JsonConvert.DeserializeObject<edgeSearch>(jtok.ToString());
-                list.Add(edgeSearch);
+                edgeSearch edgesearch = JsonConvert.DeserializeObject<edgeSearch>(jtok.ToString());
+                list.Add(edgesearch);
             }
 
             return list;

@@ -178,9 +178,9 @@ namespace cn5apinet.GraphML
                     writer.WriteRaw(n.ToRawString());
                 }
 
-                foreach (GraphMLEdge g in EdgeList)
+                foreach (GraphMLEdge e in EdgeList)
                 {
-                    writer.WriteRaw(g.ToRawString());
+                    writer.WriteRaw(e.ToRawString());
                 }
 
                 // Nodes and edges must be written before the graph element is closed. The
